@@ -85,6 +85,7 @@ public static class Program
 
 	public static void Build(string scene)
 	{
+		Console.WriteLine("Scene \"" + scene + "\"");
 		if (scene == "View")
 		{
 			Make("Main Camera", 0, -10, typeof(Camera), typeof(AudioSource)).tag = "MainCamera";
