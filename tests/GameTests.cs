@@ -30,8 +30,7 @@ public class GameTests
 	static void Run(float seconds)
 	{
 		float end = Time.time + seconds;
-		while (Time.time < end)
-			Engine.Step(0.02f);
+		Program.Until(() => Time.time >= end);
 	}
 
 	static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
