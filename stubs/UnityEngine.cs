@@ -356,17 +356,15 @@ namespace UnityEngine
 			foreach (var a in Live<Animation>())
 				if (a.enabled)
 					a.Advance();
-			foreach (var b in Live<MonoBehaviour>())
-				if (b.enabled)
-					Call(b, "OnGUI");
+			Send("OnGUI");
 			GUI.EndFrame();
 		}
 
-		public static void Send(string message, object value)
+		public static void Send(string message, params object[] args)
 		{
 			foreach (var b in Live<MonoBehaviour>())
 				if (b.enabled)
-					Call(b, message, value);
+					Call(b, message, args);
 		}
 
 		public static void Contact(Collider a, Collider b)
@@ -380,9 +378,7 @@ namespace UnityEngine
 
 		static void Load()
 		{
-			foreach (var b in Live<MonoBehaviour>())
-				if (b.enabled)
-					Call(b, "OnDisable");
+			Send("OnDisable");
 			objects.Clear();
 			routines.Clear();
 			started.Clear();
