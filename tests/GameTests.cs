@@ -140,6 +140,7 @@ public class GameTests
 		Assert.Equal(0, PlayerPrefs.GetInt("scoreValue"));
 		Engine.Contact(Find<Collider>("Gorrila"), GameObject.Find("Wolf").GetComponentInChildren<Collider>());
 		Assert.Equal(15, PlayerPrefs.GetInt("scoreValue"));
+		Assert.Equal(0, Count("Score shows: 25"));
 	}
 
 	[Fact]
