@@ -73,11 +73,12 @@ public static class Program
 		return path;
 	}
 
-	static Way_Points Follow(GameObject walker, PathWay path, float speed)
+	static Way_Points Follow(GameObject walker, PathWay path, float speed, int start)
 	{
 		var follower = walker.AddComponent<Way_Points>();
 		follower.path = path;
-		follower.objectToMoveTowards = path.nodes[0];
+		follower.isCustomStart = true;
+		follower.objectToMoveTowards = path.nodes[start];
 		follower.speed = speed;
 		follower.turnSpeed = 5;
 		return follower;
@@ -126,7 +127,7 @@ public static class Program
 		{
 			var body = Make(animals[i], -30 - 4 * i, -40, typeof(Animation));
 			body.tag = animals[i].ToLower();
-			Follow(body, round, 3);
+			Follow(body, round, 3, i);
 			Make(animals[i] + " body", 0, 0, typeof(BoxCollider)).transform.parent = body.transform;
 		}
 
@@ -138,7 +139,7 @@ public static class Program
 		hunter.Blood = Make("Blood", 0, -100);
 		hunter.maleScream = new AudioClip { name = "male scream" };
 		hunter.fire = new AudioClip { name = "gunshot" };
-		Follow(hunter.gameObject, Path("Run-off path", false, 60, 0, 120, 0, 180, 0), 5).enabled = false;
+		Follow(hunter.gameObject, Path("Run-off path", false, 60, 0, 120, 0, 180, 0), 5, 0).enabled = false;
 		Make("snake_anim_fbx", 30, 3, typeof(BoxCollider));
 
 		var soldier = Make("Soldier", 0, 30, typeof(Animation), typeof(AudioSource), typeof(BoxCollider)).AddComponent<Soldier_Fire>();

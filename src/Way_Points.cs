@@ -12,7 +12,7 @@ public class Way_Points : MonoBehaviour {
 	bool follow=true;
 
 	// Use this for initialization
-	void start () 
+	void Start () 
 	{
 		follow = false;
 		Debug.Log ("TrainWayPointFollow starts");
@@ -101,15 +101,15 @@ public class Way_Points : MonoBehaviour {
 
 	void checkAndChangeNextNode()
 	{
-		// A node counts as reached within 2 units.
-		if ((transform.position-path.nodes [currentNodeIndex].transform.position).magnitude < 2f) 
+		// A node counts as reached within 2 units. On a path that isn't circular the last node stays
+		// the target.
+		if (currentNodeIndex < path.nodes.Length-1 && (transform.position-path.nodes [currentNodeIndex].transform.position).magnitude < 2f) 
 		{
 			currentNodeIndex++;
 			objectToMoveTowards = path.nodes [currentNodeIndex];
 		}
-		// On a circular path, the index wraps to 0 as soon as it reaches the last index, so the
-		// last node is never the target.
-		if (path.isCircular && path.nodes.Length-1 == currentNodeIndex) 
+		// On a circular path, the index wraps to 0 once the last node is reached.
+		if (path.isCircular && path.nodes.Length-1 == currentNodeIndex && (transform.position-path.nodes [currentNodeIndex].transform.position).magnitude < 2f) 
 		{
 			currentNodeIndex = 0;
 			objectToMoveTowards = path.nodes [currentNodeIndex];

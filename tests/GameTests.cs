@@ -147,6 +147,7 @@ public class GameTests
 	public void AnimalsFollowTheCircularPathAndStopOrResumeOnRequest()
 	{
 		Load("GamePlay");
+		Assert.Equal(3, Find<Way_Points>("ZEBRA").currentNodeIndex);
 		var wolf = Find<Way_Points>("Wolf");
 		var start = wolf.transform.position;
 		wolf.speed = 100;
@@ -164,7 +165,7 @@ public class GameTests
 				taken.Add(wolf.currentNodeIndex);
 			}
 		}
-		Assert.Equal(new[] { 0, 1, 2, 0, 1, 2, 0 }, taken);
+		Assert.Equal(new[] { 0, 1, 2, 3, 0, 1, 2 }, taken);
 
 		wolf.setNewPath(wolf.path);
 		start = wolf.transform.position;
@@ -174,6 +175,13 @@ public class GameTests
 		Assert.Equal(2, wolf.currentNodeIndex);
 		Run(1);
 		Assert.True(Vector3.Distance(start, wolf.transform.position) > 2);
+
+		var runner = Find<Way_Points>("Hunter");
+		runner.speed = 20;
+		runner.enabled = true;
+		Run(10);
+		Assert.Equal(2, runner.currentNodeIndex);
+		Assert.Equal(0, Count("Exception"));
 	}
 
 	static HunterScript NearHunter(float distance)
