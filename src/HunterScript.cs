@@ -95,7 +95,7 @@ if (Hunter_Collision_Chek != 1)
 						Debug.Log ("Near");
 						Hunter_Bool = true;
 						gameObject.transform.LookAt (Gorrila_Object.transform);
-						StartCoroutine (Hunter_Attack ());
+						StartCoroutine ("Hunter_Attack");
 					} else 
 					{
 						Debug.Log ("Far");

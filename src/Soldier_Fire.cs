@@ -38,12 +38,12 @@ public class Soldier_Fire : MonoBehaviour
 		{
 
 
-			StartCoroutine(Delay());
+			StartCoroutine("Delay");
 
 		}
 		else
 		{
-			StopCoroutine(Delay());
+			StopCoroutine("Delay");
 		}
 		
 		

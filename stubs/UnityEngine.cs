@@ -246,9 +246,9 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public void StartCoroutine(IEnumerator routine) => Engine.Start(routine);
-		public void StopCoroutine(IEnumerator routine) => Engine.routines.ForEach(r => { if (r.e == routine) r.e = null; });
-		// Only coroutines started by name stop by name, and the scripts start none by name.
-		public void StopCoroutine(string methodName) { }
+		public void StartCoroutine(string methodName) => Engine.Start((IEnumerator)GetType().GetMethod(methodName, Engine.Methods).Invoke(this, null), this, methodName);
+		// Only coroutines started by name stop by name.
+		public void StopCoroutine(string methodName) => Engine.routines.ForEach(r => { if (r.owner == this && r.name == methodName) r.e = null; });
 		public void Invoke(string methodName, float time) => Engine.After(time, () => Engine.Call(this, methodName));
 	}
 
@@ -333,7 +333,7 @@ namespace UnityEngine
 		static HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
 		static int frame;
 
-		internal class Routine { public IEnumerator e; public float at; public int frame; }
+		internal class Routine { public IEnumerator e; public float at; public int frame; public MonoBehaviour owner; public string name; }
 
 		public static void Step(float seconds)
 		{
@@ -390,11 +390,12 @@ namespace UnityEngine
 		internal static List<T> Live<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
 
 		// Messages go by name to public and private methods; what a script throws is printed.
+		internal const BindingFlags Methods = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 		internal static void Call(Component target, string method, params object[] args)
 		{
 			try
 			{
-				target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(target, args);
+				target.GetType().GetMethod(method, Methods)?.Invoke(target, args);
 			}
 			catch (TargetInvocationException e)
 			{
@@ -402,9 +403,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Start(IEnumerator e)
+		internal static void Start(IEnumerator e, MonoBehaviour owner = null, string name = null)
 		{
-			var r = new Routine { e = e };
+			var r = new Routine { e = e, owner = owner, name = name };
 			routines.Add(r);
 			Run(r);
 		}

@@ -219,6 +219,8 @@ public class GameTests
 		Run(2);
 		hunter.Gorrila_Object.transform.position = hunter.transform.position + new Vector3(-13, 0, 0);
 		Run(3);
+		hunter.Gorrila_Object.transform.position = hunter.transform.position + new Vector3(-10, 0, 0);
+		Run(3.5f);
 		Assert.Equal(0, Count("death"));
 
 		hunter = NearHunter(30);
@@ -269,6 +271,7 @@ public class GameTests
 	public void SoldierSparesARunningPlayerAndItsTouchSwitchesCameras()
 	{
 		var soldier = NearSoldier();
+		Run(1);
 		soldier.player.GetComponent<Animation>().Play("Run");
 		Run(3);
 		Assert.Equal(0, Count("Soldier plays its sound"));
