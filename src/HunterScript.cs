@@ -86,7 +86,7 @@ if (Hunter_Collision_Chek != 1)
 			{
 				for (int i = 0; i < enemy.Length; i++) 
 				{
-					float dis_hunter = Vector3.Distance (enemy [0].gameObject.transform.position, gameObject.transform.position);
+					float dis_hunter = Vector3.Distance (enemy [i].gameObject.transform.position, gameObject.transform.position);
 					Debug.Log ("dis_hunter" + dis_hunter);
 					// The sphere reaches 15 units, but only hits closer than 11 arm the attack.
 					// Hits from 11 to 15 clear it.
