@@ -14,6 +14,7 @@ public class ConsentAvailability : MonoBehaviour {
 	void Start () 
 	{
 		_isGdprApplicable = MoPubAndroid.IsGdprApplicable;
+		cc = MoPubAndroid.CurrentConsentStatus;
 
 		if (cc != MoPubBase.Consent.Status.Consented && cc != MoPubBase.Consent.Status.Denied) 
 		{

@@ -12,8 +12,9 @@ public class MoPubBase
 
 public class MoPubAndroid : MoPubBase
 {
-	// Null until the service knows; the host or a test sets it.
+	// Null and Unknown until the service knows; the host or a test sets them.
 	public static bool? IsGdprApplicable;
+	public static Consent.Status CurrentConsentStatus;
 	static bool dialogLoaded;
 
 	public static void LoadConsentDialog()
