@@ -83,7 +83,7 @@ public class Soldier_Fire : MonoBehaviour
 			// death sequence.
 			player.GetComponent<Gorrila> ().enabled = false;
 			this.gameObject.transform.LookAt(wolf_mesh);
-			GameObject obj = (GameObject) Instantiate (actual_Bulet, cube.transform.position, cube.transform.rotation);
+			GameObject obj = Instantiate (actual_Bulet, cube.transform.position, cube.transform.rotation);
 			obj.GetComponent<Renderer> ().enabled = true;
 
 			iTween.MoveTo(obj, iTween.Hash("position", bulet_move_to.position, "EaseType", "linear","time", .5f));
