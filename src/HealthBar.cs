@@ -74,7 +74,7 @@ public class HealthBar : MonoBehaviour
 		}
 
 		// After four prompts the order restarts: Wolf, Deer, Fox, ZEBRA.
-		if(i==4)
+		if(i==Health_Increasing_Animals.Length)
 		{
 			i = 0; 
 			Health_Increasing_Animals_name = string.Empty;
