@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ConsentAvailability : MonoBehaviour {
 
-	MoPubBase.Consent.Status cc;
+	MoPubBase.Consent.Status consentStatus;
 	public string PrivacyPolicyURL;
 	public GameObject PrivacyStatusBtn;
 	/// <summary>
@@ -14,9 +14,9 @@ public class ConsentAvailability : MonoBehaviour {
 	void Start () 
 	{
 		_isGdprApplicable = MoPubAndroid.IsGdprApplicable;
-		cc = MoPubAndroid.CurrentConsentStatus;
+		consentStatus = MoPubAndroid.CurrentConsentStatus;
 
-		if (cc != MoPubBase.Consent.Status.Consented && cc != MoPubBase.Consent.Status.Denied) 
+		if (consentStatus != MoPubBase.Consent.Status.Consented && consentStatus != MoPubBase.Consent.Status.Denied) 
 		{
 			Debug.Log("Not Consented");
 			PrivacyStatusBtn.SetActive(true);
